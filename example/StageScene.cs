@@ -92,8 +92,10 @@ public class StageScene
         {
             Find(path).SetActive(false);
         }
-        // The top bar hangs from the top of the screen.
-        manager.ui.tool.top.obj.GetComponent<UI2DSprite>().bottomAnchor.relative = 1;
+        // The top bar hangs from the top of the screen, the others stand on its bottom.
+        UI2DSprite top = manager.ui.tool.top.obj.GetComponent<UI2DSprite>();
+        top.topAnchor.relative = 1;
+        top.bottomAnchor.relative = 1;
     }
 
     /// <summary>

@@ -14,15 +14,10 @@ public class UIRect : MonoBehaviour
     {
         public float relative;
         public int absolute;
-
-        public AnchorPoint(float relative)
-        {
-            this.relative = relative;
-        }
     }
 
-    public AnchorPoint topAnchor = new AnchorPoint(1);
-    public AnchorPoint bottomAnchor = new AnchorPoint(0);
+    public AnchorPoint topAnchor = new AnchorPoint();
+    public AnchorPoint bottomAnchor = new AnchorPoint();
     public AnchorUpdate updateAnchors = AnchorUpdate.OnUpdate;
 
     /// <summary>
