@@ -85,9 +85,12 @@ public class GameManagerTests : Play
     }
 
     [Fact]
-    public void LocationMove_LeftAndRightGoRoundTheLocations()
+    public void Start_FadesInAtTheFirstLocation_ThenLeftAndRightGoRound()
     {
         GameManager manager = Load(3);
+        Assert.False(Shown("ui.fade.sprite"));
+        Assert.True(Shown("screen.location[0]"));
+        Assert.False(Shown("screen.location[1]"));
         scene.Play("LocationMove left");
         Assert.True(Shown("screen.location[10]"));
         Assert.False(Shown("screen.location[0]"));

@@ -16,7 +16,7 @@ public class KeypadTests : Play
     public void Stage01_TenKeyAndFiguresOpenAfterWrongCodesReset()
     {
         Load(1);
-        scene.Play("OnUpCommon UP_Scr01_DoorTenkey" + Times(3, "InputSt01.OnBtn 1\nwait 0.3"));
+        scene.Play("OnUpCommon UP_Scr01_DoorTenkey\nInputSt01.OnBtn 1\nwait 0.3\nInputSt01.OnBtn 5\nwait 0.3\nInputSt01.OnBtn 1\nwait 0.3");
         Assert.Equal(1, Count("event: InputSt01.errorevent"));
         scene.Play("InputSt01.OnBtn 2\nwait 0.3\nInputSt01.OnBtn 5\nwait 0.3\nInputSt01.OnBtn 1\nwait 1.2");
         Assert.Equal(1, Count("event: InputSt01.okevent"));

@@ -82,6 +82,8 @@ public class StageTests : Play
             BackBtnAction
             wait 4
             """, "Title");
+        // The number code was taken, after its wrong try.
+        Assert.False(Shown("st02up.scr02_numbers_group"));
     }
 
     [Fact]
@@ -179,6 +181,8 @@ public class StageTests : Play
             BackBtnAction
             wait 4
             """, "Title");
+        // The lock opened the shelf.
+        Assert.False(Shown("st04up.scr07shelflock"));
     }
 
     [Fact]
@@ -246,6 +250,9 @@ public class StageTests : Play
             PopUpBackBtn
             wait 5
             """, "Title");
+        // The monitor code opened the sunflower, the colours the shelf.
+        Assert.False(scene.Find("st06col.monitorinput_col").GetComponent<UnityEngine.Collider>().enabled);
+        Assert.True(Shown("st06up.scr08_Zoom_Shelf"));
     }
 
     [Fact]
@@ -298,5 +305,7 @@ public class StageTests : Play
             BackBtnAction
             wait 6
             """, "Ending");
+        // The key positions opened the signboard, after its wrong try.
+        Assert.False(Shown("st08up.scr06_damy_cover"));
     }
 }
