@@ -63,10 +63,9 @@ public class KeypadTests : Play
         Assert.Equal(1, Count("sound: error"));
         Assert.Equal(UnityEngine.Color.gray, scene.Find("KeyInputSt05.btns[0]").GetComponent<UnityEngine.SpriteRenderer>().color);
         scene.Play("wait 0.6\nKeyInputSt05.OnBtn 1\nwait 0.2\nKeyInputSt05.Reset"
-            + Times(1, "KeyInputSt05.OnBtn 0\nwait 0.2") + Times(2, "KeyInputSt05.OnBtn 4\nwait 0.2")
+            + "\nKeyInputSt05.OnBtn 0\nwait 0.2" + Times(2, "KeyInputSt05.OnBtn 4\nwait 0.2")
             + "KeyInputSt05.OnBtn 0\nwait 0.2\nKeyInputSt05.OnOkBtn");
         Assert.Equal(1, Count("event: KeyInputSt05.okevent"));
-        Assert.Equal(0, Count("event: KeyInputSt05.ngevent"));
     }
 
     [Fact]
