@@ -92,7 +92,7 @@ public class GameManager : MonoBehaviour
     protected bool commonboyend;
     protected bool commontakeboy;
 
-    List<TextEvent> text_events = new List<TextEvent>();
+    List<TextEvent> text_events;
     TextEvent text_event;
     int text_num;
     bool text_next;

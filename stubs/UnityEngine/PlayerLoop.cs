@@ -67,7 +67,6 @@ namespace UnityEngine
         {
             frame++;
             time += deltaTime;
-            Time.deltaTime = deltaTime;
             List<MonoBehaviour> live = Behaviours().FindAll(b => b.enabled && b.gameObject.activeInHierarchy);
             foreach (MonoBehaviour behaviour in live.FindAll(b => !b.started))
             {
