@@ -92,10 +92,11 @@ public class StageScene
         {
             Find(path).SetActive(false);
         }
-        // The top bar hangs from the top of the screen, the others stand on its bottom.
+        // The top bar hangs from the top of the screen, 92 high; the others stand on its bottom.
         UI2DSprite top = manager.ui.tool.top.obj.GetComponent<UI2DSprite>();
         top.topAnchor.relative = 1;
         top.bottomAnchor.relative = 1;
+        top.bottomAnchor.absolute = -92;
     }
 
     /// <summary>

@@ -41,6 +41,7 @@ public class ToolbarTests : Play
         Screen.SetResolution(1536, 2048, true);
         Load(3);
         scene.Play("TextShow 共通セリフ 10 false\nwait 0.1");
+        Assert.Equal((2048, 2048 - 92), Edges("ui.tool.top.obj"));
         Assert.Equal((80 + 20, 20), Edges("ui.tool.bottom.obj"));
         Assert.Equal((214 + 20, 80 + 20), Edges("ui.tool.bottom.text_frame"));
 

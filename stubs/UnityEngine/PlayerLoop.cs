@@ -43,9 +43,12 @@ namespace UnityEngine
             SceneManager.loaded = null;
         }
 
+        /// <summary>
+        /// Runs the frames that cover that time.
+        /// </summary>
         public static void Run(float seconds)
         {
-            for (int i = (int)Math.Round(seconds / deltaTime); i > 0; i--)
+            for (int i = (int)Math.Ceiling(seconds / deltaTime - 1e-3); i > 0; i--)
             {
                 Step();
             }
