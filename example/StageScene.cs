@@ -40,6 +40,33 @@ public class StageScene
         ["KeyInputSt05"] = 5, ["SunInputSt06"] = 3, ["BlueInputSt06"] = 9, ["CancelInputSt07"] = 6, ["KeyInputSt08"] = 6,
     };
 
+    // What each stage's code shows before anything hides it starts hidden, and "field.enabled" a
+    // part it first turns on starts off: by field name, "field[i]" for one entry of a list.
+    static readonly Dictionary<int, string> starts = new Dictionary<int, string>
+    {
+        [1] = "push_btn",
+        [2] = "scr03_Paper_Glasspaste scr03_password_Glasspaste scr03_glass_boy scr03_glass_boy_01 scr03_glass_boy_02"
+            + " scr03_glass_boy_03 scr03_glass_boy_04_02 scr002_out_green_left scr002_out_green_center scr02_back_black"
+            + " scr02_shelfdrawer_under scr02_shelfdrawer_top scr03_boy_smiling scr03_handwash_paper scr03_password_paper"
+            + " scr03_upup_handwash scr02_greenlamp_left scr02_greenlamp_center scr02_input_success scr02_input_error"
+            + " scr02_figures_group scr02_figures_cols scr02_Bainder_zoom bookpage[1] bookpage[2] tenky_btn_blocker_col push_btn",
+        [3] = "girl scf05_left_greenbutton scf05_right_red scr04_black_screen scr00_kanagusetupup scr00_kanagusetup"
+            + " scr05_shelfdrawer_top scr05_shelfdrawer_under scr05_shelfdrawer_toplittle scr05_shelfdrawer_underlittle"
+            + " scr05_jyougi_01 scr05_jyougi_02 scr05_books_02 scr01_poster_ruler scr05_poster_ruler scr05_UP_Switchboard_03"
+            + " scr05_left_greenbutton scr05_right_redbutton map_next scr05_btns_vanish",
+        [4] = "scr07_securityLight boy2 scr08_black_screen scr02_DigitalClock_Battery scr02_DigitalClock_Open"
+            + " scr02_Bainder_zoom scr03boy sfr03_boy_smail scr07_Clock_back scr07shelfopen scr07_securitycard scr07_lighton"
+            + " bookpage[1] bookpage[2] scr07_boy_talk_col.enabled",
+        [5] = "insertbutton",
+        [6] = "text_popup popup_btn sunflowaropen sundooropen sunkirakira sunolddown tane boy scr08_code_out scr08_code_in"
+            + " scr08_Zoom_Shelf itempenlight itembatteryset itemflush_on scr08_Monitor_text scr08_sunflowerdooropen"
+            + " scr08_sundooropen scr08_Blue_Shel_Open bookpage[1] bookpage[2] boylaugh penred",
+        [7] = "btns.enabled",
+        [8] = "girlface girllaugh boylaugh scr06_open_door scr03_UP_WallShelf_open scr03_UP_WallShelf_Wire_02"
+            + " scr04_seed_putdown scr04_morumotto02 scr06_set_Parts01 scr06_set_Parts02 scr06_Frontdesk_Box_open"
+            + " scr06_Signboard_Cover_Key scr06_btbtns item_brochure bookpage[1] bookpage[2] scr04_l_col.enabled scr04_r_col.enabled",
+    };
+
     // Components the code finds beside a field's own, by "Root.field", field or the field's type.
     static readonly Dictionary<string, Type> parts = new Dictionary<string, Type>
     {
@@ -91,6 +118,26 @@ public class StageScene
         foreach (string path in hidden)
         {
             Find(path).SetActive(false);
+        }
+        foreach (string name in starts[stage].Split(' '))
+        {
+            string field = name.Replace(".enabled", "");
+            foreach (KeyValuePair<GameObject, string> obj in paths)
+            {
+                string at = obj.Value.Split('.').Last();
+                if (at == field || at.StartsWith(field + "["))
+                {
+                    if (field == name)
+                    {
+                        obj.Key.SetActive(false);
+                        continue;
+                    }
+                    foreach (Behaviour part in obj.Key.GetComponents<Behaviour>())
+                    {
+                        part.enabled = false;
+                    }
+                }
+            }
         }
         // The top bar hangs from the top of the screen, 92 high; the others stand on its bottom.
         UI2DSprite top = manager.ui.tool.top.obj.GetComponent<UI2DSprite>();

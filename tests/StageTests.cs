@@ -139,6 +139,7 @@ public class StageTests : Play
             OnUpCommon UP_Scr02_DigitalClock
             AirControllerDisplay
             AirControllerDisplay
+            AirControllerDisplay
             BackBtnAction
             ClockAction
             GetBattery
@@ -181,7 +182,9 @@ public class StageTests : Play
             BackBtnAction
             wait 4
             """, "Title");
-        // The lock opened the shelf.
+        // The cover opened before the battery went in, and the lock opened the shelf.
+        string sounds = printed.ToString();
+        Assert.InRange(sounds.IndexOf("sound: tap"), 0, sounds.IndexOf("sound: battery"));
         Assert.False(Shown("st04up.scr07shelflock"));
     }
 
@@ -203,12 +206,14 @@ public class StageTests : Play
             ItemSelect item_Penlight_01
             ItemSelect item_Battery
             PenlightOpenAction
+            PenlightOpenAction
             wait 2
             OnPenLightRed
             BackBtnAction
             # the cable in the socket
             ItemSelect item_Penlight_02
             OnUpCommon UP_Floor_Socket
+            PenLightPush
             PenLightPush
             wait 4
             BackBtnAction
@@ -250,7 +255,8 @@ public class StageTests : Play
             PopUpBackBtn
             wait 5
             """, "Title");
-        // The monitor code opened the sunflower, the colours the shelf.
+        // The penlight opened for its battery, the monitor code opened the sunflower, the colours the shelf.
+        Assert.Contains("sound: open_penlight", printed.ToString());
         Assert.False(scene.Find("st06col.monitorinput_col").GetComponent<UnityEngine.Collider>().enabled);
         Assert.True(Shown("st06up.scr08_Zoom_Shelf"));
     }
@@ -267,6 +273,7 @@ public class StageTests : Play
             WallShelfAction
             GetWire
             BackBtnAction
+            WallShelfAction
             GetKeyMain
             BackBtnAction
             BackBtnAction
@@ -284,6 +291,7 @@ public class StageTests : Play
             # the front desk box and the second key piece
             OnUpCommon UP_Scr06_Frontdesk
             ItemSelect item_Parts
+            OpenBoxScr06
             OpenBoxScr06
             GetPieceKey
             BackBtnAction
@@ -305,7 +313,9 @@ public class StageTests : Play
             BackBtnAction
             wait 6
             """, "Ending");
-        // The key positions opened the signboard, after its wrong try.
+        // The parts were fitted before the desk box opened, the key positions opened the signboard.
+        string sounds = printed.ToString();
+        Assert.InRange(sounds.IndexOf("sound: attachment"), 0, sounds.IndexOf("sound: box_open"));
         Assert.False(Shown("st08up.scr06_damy_cover"));
     }
 }
