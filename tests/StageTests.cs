@@ -313,7 +313,8 @@ public class StageTests : Play
             BackBtnAction
             wait 6
             """, "Ending");
-        // The parts were fitted before the desk box opened, the key positions opened the signboard.
+        // The parts were fitted before the desk box opened; the key positions opened the signboard,
+        // after its wrong try.
         string sounds = printed.ToString();
         Assert.InRange(sounds.IndexOf("sound: attachment"), 0, sounds.IndexOf("sound: box_open"));
         Assert.False(Shown("st08up.scr06_damy_cover"));
