@@ -42,6 +42,15 @@ public abstract class Play : IDisposable
         return scene.Find(path).activeSelf;
     }
 
+    /// <summary>
+    /// Checks that the game printed the first line before the other.
+    /// </summary>
+    protected void PrintedBefore(string first, string then)
+    {
+        string lines = printed.ToString();
+        Assert.InRange(lines.IndexOf(first), 0, lines.IndexOf(then));
+    }
+
     protected static string Times(int count, string command)
     {
         return string.Concat(Enumerable.Repeat("\n" + command, count)) + "\n";

@@ -183,8 +183,7 @@ public class StageTests : Play
             wait 4
             """, "Title");
         // The cover opened before the battery went in, and the lock opened the shelf.
-        string sounds = printed.ToString();
-        Assert.InRange(sounds.IndexOf("sound: tap"), 0, sounds.IndexOf("sound: battery"));
+        PrintedBefore("sound: tap", "sound: battery");
         Assert.False(Shown("st04up.scr07shelflock"));
     }
 
@@ -315,8 +314,7 @@ public class StageTests : Play
             """, "Ending");
         // The parts were fitted before the desk box opened; the key positions opened the signboard,
         // after its wrong try.
-        string sounds = printed.ToString();
-        Assert.InRange(sounds.IndexOf("sound: attachment"), 0, sounds.IndexOf("sound: box_open"));
+        PrintedBefore("sound: attachment", "sound: box_open");
         Assert.False(Shown("st08up.scr06_damy_cover"));
     }
 }
