@@ -102,8 +102,8 @@ public class InputFiguresSt01 : MonoBehaviour
     {
         yield return new WaitForSeconds(0.1f);
         // True only after a correct full entry, since a wrong one has reset pushcount to 0. Keys
-        // then stay off for 1.0 s in total.
-        if (pushcount == 5) yield return new WaitForSeconds(0.9f);
+        // then stay off.
+        if (pushcount == 5) yield break;
         for (int ic = 0; ic < btncols.Count; ic++)
         {
             btncols[ic].enabled = true;

@@ -101,9 +101,9 @@ public class InputSt01 : MonoBehaviour
     IEnumerator PushAnimAfter()
     {
         yield return new WaitForSeconds(0.1f);
-        // A wrong third digit has already reset pushcount, so this extra 0.9 s applies only to a
-        // correct code.
-        if (pushcount == 3) yield return new WaitForSeconds(0.9f);
+        // A wrong third digit has already reset pushcount, so a correct code keeps the keys off:
+        // Update then sends okevent.
+        if (pushcount == 3) yield break;
         for (int ic = 0; ic < btncols.Count; ic++)
         {
             btncols[ic].enabled = true;

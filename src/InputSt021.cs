@@ -83,9 +83,9 @@ public class InputSt021 : MonoBehaviour {
 
     IEnumerator PushAnimAfter() {
         yield return new WaitForSeconds(0.1f);
-        // After a third press, buttons stay off about one second in all.
+        // After a third press (the right code), buttons stay off.
         if(pushcount == 3) {
-            yield return new WaitForSeconds(0.9f);
+            yield break;
         }
         foreach(var item in btncols) {
             item.enabled = true;

@@ -27,6 +27,8 @@ public class KeyInputSt05 : MonoBehaviour
 
     private bool isclear;
 
+    private bool isng;
+
     /// <summary>
     /// Unity also calls a method named Reset in the editor when the component is reset.
     /// </summary>
@@ -54,6 +56,8 @@ public class KeyInputSt05 : MonoBehaviour
     {
         yield return new WaitForSeconds(0.1f);
         btns[num].transform.localScale = new Vector2(1f, 1f);
+        // Keys stay off after success and through a wrong entry's 0.5 s.
+        if (isclear || isng) yield break;
         for (int i = 0; i < btncols.Count; i++)
         {
             btncols[i].enabled = true;
@@ -82,6 +86,7 @@ public class KeyInputSt05 : MonoBehaviour
                 AudioController.Play("error");
                 // A wrong entry clears the sequence, grays the keys and blocks input for 0.5 s.
                 pushes.Clear();
+                isng = true;
                 for (int i = 0; i < btns.Count; i++)
                 {
                     btns[i].GetComponent<SpriteRenderer>().color = Color.gray;
@@ -98,6 +103,7 @@ public class KeyInputSt05 : MonoBehaviour
     IEnumerator INGAfter()
     {
         yield return new WaitForSeconds(0.5f);
+        isng = false;
         for (int i = 0; i < btns.Count; i++)
         {
             btns[i].GetComponent<SpriteRenderer>().color = Color.white;

@@ -78,7 +78,9 @@ public class SunInputSt06 : MonoBehaviour
         btnobjs[num].PlayForward();
         btns[num].GetComponent<TweenScale>().PlayForward();
 
-        // Locked for the 0.2 s press animation so presses cannot overlap.
+        // Locked for the 0.2 s press animation so presses cannot overlap; the code is judged again
+        // when it ends.
+        isclear = false;
         for (int i = 0; i < btncols.Count; i++)
         {
             btncols[i].enabled = false;

@@ -20,6 +20,7 @@ public class KeypadTests : Play
         Assert.Equal(1, Count("event: InputSt01.errorevent"));
         scene.Play("InputSt01.OnBtn 2\nwait 0.3\nInputSt01.OnBtn 5\nwait 0.3\nInputSt01.OnBtn 1\nwait 1.2");
         Assert.Equal(1, Count("event: InputSt01.okevent"));
+        Assert.False(scene.Find("InputSt01.btncols[0]").GetComponent<UnityEngine.Collider>().enabled);
 
         scene.Play(Times(5, "InputFiguresSt01.OnBtn 8\nwait 0.3"));
         Assert.Equal(1, Count("event: InputFiguresSt01.errorevent"));
@@ -36,6 +37,8 @@ public class KeypadTests : Play
             wait 1.2
             """);
         Assert.Equal(1, Count("event: InputFiguresSt01.okevent"));
+        // The keys stay off once the code is right.
+        Assert.False(scene.Find("InputFiguresSt01.btncols[0]").GetComponent<UnityEngine.Collider>().enabled);
     }
 
     [Fact]

@@ -82,8 +82,9 @@ public class StageTests : Play
             BackBtnAction
             wait 4
             """, "Title");
-        // The number code was taken, after its wrong try.
+        // The number code was taken, after its wrong try, and its keys stay off.
         Assert.False(Shown("st02up.scr02_numbers_group"));
+        Assert.False(scene.Find("InputSt021.btncols[0]").GetComponent<UnityEngine.Collider>().enabled);
     }
 
     [Fact]
