@@ -20,7 +20,7 @@ public class KeypadTests : Play
         Assert.Equal(1, Count("event: InputSt01.errorevent"));
         scene.Play("InputSt01.OnBtn 2\nwait 0.3\nInputSt01.OnBtn 5\nwait 0.3\nInputSt01.OnBtn 1\nwait 1.2");
         Assert.Equal(1, Count("event: InputSt01.okevent"));
-        Assert.False(scene.Find("InputSt01.btncols[0]").GetComponent<UnityEngine.Collider>().enabled);
+        Assert.False(ColliderOn("InputSt01.btncols[0]"));
 
         scene.Play(Times(5, "InputFiguresSt01.OnBtn 8\nwait 0.3"));
         Assert.Equal(1, Count("event: InputFiguresSt01.errorevent"));
@@ -38,7 +38,7 @@ public class KeypadTests : Play
             """);
         Assert.Equal(1, Count("event: InputFiguresSt01.okevent"));
         // The keys stay off once the code is right.
-        Assert.False(scene.Find("InputFiguresSt01.btncols[0]").GetComponent<UnityEngine.Collider>().enabled);
+        Assert.False(ColliderOn("InputFiguresSt01.btncols[0]"));
     }
 
     [Fact]
@@ -77,9 +77,9 @@ public class KeypadTests : Play
         GameManager manager = Load(7);
         scene.Play("CancelInputSt07.OnBtn 0\nCancelInputSt07.OnBtn 1\nCancelInputSt07.OnBtn 4\nCancelInputSt07.OnBtn 5");
         Assert.Equal("ステージ07セリフ 2", manager.ui.text.text);
-        Assert.False(scene.Find("CancelInputSt07.btncols[2]").GetComponent<UnityEngine.Collider>().enabled);
+        Assert.False(ColliderOn("CancelInputSt07.btncols[2]"));
         scene.Play("wait 1.2");
-        Assert.True(scene.Find("CancelInputSt07.btncols[2]").GetComponent<UnityEngine.Collider>().enabled);
+        Assert.True(ColliderOn("CancelInputSt07.btncols[2]"));
         Assert.False(scene.Find("CancelInputSt07.btns[0]").GetComponent<UnityEngine.SpriteRenderer>().enabled);
 
         scene.Play("CancelInputSt07.OnBtn 0\nCancelInputSt07.OnBtn 4\nCancelInputSt07.OnBtn 5\nCancelInputSt07.OnBtn 1");

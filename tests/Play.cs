@@ -42,6 +42,11 @@ public abstract class Play : IDisposable
         return scene.Find(path).activeSelf;
     }
 
+    protected bool ColliderOn(string path)
+    {
+        return scene.Find(path).GetComponent<Collider>().enabled;
+    }
+
     /// <summary>
     /// Checks that the game printed the first line before the other.
     /// </summary>

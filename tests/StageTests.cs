@@ -84,7 +84,7 @@ public class StageTests : Play
             """, "Title");
         // The number code was taken, after its wrong try, and its keys stay off.
         Assert.False(Shown("st02up.scr02_numbers_group"));
-        Assert.False(scene.Find("InputSt021.btncols[0]").GetComponent<UnityEngine.Collider>().enabled);
+        Assert.False(ColliderOn("InputSt021.btncols[0]"));
     }
 
     [Fact]
@@ -257,7 +257,7 @@ public class StageTests : Play
             """, "Title");
         // The penlight opened for its battery, the monitor code opened the sunflower, the colours the shelf.
         Assert.Contains("sound: open_penlight", printed.ToString());
-        Assert.False(scene.Find("st06col.monitorinput_col").GetComponent<UnityEngine.Collider>().enabled);
+        Assert.False(ColliderOn("st06col.monitorinput_col"));
         Assert.True(Shown("st06up.scr08_Zoom_Shelf"));
     }
 
