@@ -85,7 +85,7 @@ public class Manager08 : GameManager
 	bool cagefirst;
 	//スタート
 	protected override IEnumerator Start() {
-	yield return StartCoroutine( ss());
+	yield return StartCoroutine( BaseStart());
 		ui.tool.top.obj.SetActive(false);
 		ui.tool.move.obj.SetActive(true);
 		ui.tool.action.obj.SetActive(true);
@@ -547,7 +547,7 @@ yield return new WaitForSeconds(2.5f);
 	/// base.Start is reached through a plain method because using "base" inside an iterator gives
 	/// unverifiable code.
 	/// </summary>
-	IEnumerator ss()
+	IEnumerator BaseStart()
 	{
 		return base.Start();
 	}
