@@ -246,7 +246,7 @@ public class Manager02 : GameManager
                     TextShow("ステージ02セリフ", 21, true);
                 }
             }
-           else if (paswardgirltalk)
+            else if (paswardgirltalk)
             {
                 paswardgirltalk = false;
                 if (passwardonglassafter && !isserif)
@@ -285,10 +285,10 @@ public class Manager02 : GameManager
             AudioController.PlayMusic("gameplay");
         }
         Debug.Log(stcommentcnt);
-              // Intro steps. Start leaves this at 1, and each back press runs one step: 1 fades to
-              // 03, 2 shows the window, 3 fades to 02, 4 restores the move buttons. After that it
-              // rests at 5.
-              if (stcommentcnt == 1)
+        // Intro steps. Start leaves this at 1, and each back press runs one step: 1 fades to
+        // 03, 2 shows the window, 3 fades to 02, 4 restores the move buttons. After that it
+        // rests at 5.
+        if (stcommentcnt == 1)
         {
             stcommentcnt++;
             StartCoroutine(IOPMove());
