@@ -227,7 +227,7 @@ public class Manager06 : GameManager
         UpEventStop(false);
     }
 
-    #region oo
+    #region Gimmic
 
     /*-----------------------------------------------------scr02-----------------------------------------------*/
 
