@@ -1,5 +1,5 @@
-// Stand-in for the audio toolkit's AudioController (sound is a device: a plain stand-in). It prints
-// what it plays or stops and keeps the music that plays.
+// Stand-in for the audio toolkit's AudioController: it prints what it plays or stops and keeps the
+// music that plays.
 using System;
 
 public static class AudioController

@@ -1,5 +1,5 @@
-// Stand-in for the game's server (a game's server is not rebuilt): it listens on this machine at
-// the address of the settings, answers the clear post and prints what it got.
+// Stand-in for the game's server: it listens on this machine at the address of the settings,
+// answers the clear post and prints what it got.
 using System;
 using System.Collections.Generic;
 using System.IO;

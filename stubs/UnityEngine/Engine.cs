@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's services (not rebuilt): time, log, pointer and ray casts,
-// screen, saved settings, resources, events, scene loading and web posts, as the game calls them.
+// Stand-in for the Unity engine's services: time, log, pointer and ray casts, screen, saved
+// settings, resources, events, scene loading and web posts, as the game calls them.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine (a whole engine, not rebuilt): the scene objects and components
-// that the game's scripts use. PlayerLoop runs them.
+// Stand-in for the Unity engine: the scene objects and components that the game's scripts use.
+// PlayerLoop runs them.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's player loop (not rebuilt): the host's own small API to load a
-// scene's objects, run frames of a fixed deltaTime and put an object under the pointer.
+// Stand-in for the Unity engine's player loop: the host's own small API to load a scene's objects,
+// run frames of a fixed deltaTime and put an object under the pointer.
 using System;
 using System.Collections;
 using System.Collections.Generic;
